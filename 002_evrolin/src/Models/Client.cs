@@ -8,15 +8,15 @@ public class Client
 
     public bool UrOrNo { get; set; }
 
-    public string CodeFClient { get; set; } = null!;
+    public string? CodeFClient { get; set; }
 
-    public string CodeUrClient { get; set; } = null!;
+    public string? CodeUrClient { get; set; }
 
     public string ClientCode { get; set; } = null!;
 
-    public virtual FClient CodeFClientNavigation { get; set; } = null!;
+    public virtual FClient? CodeFClientNavigation { get; set; }
 
-    public virtual UrClient CodeUrClientNavigation { get; set; } = null!;
+    public virtual UrClient? CodeUrClientNavigation { get; set; }
 
     public virtual ICollection<Order> Orders { get; set; } = new List<Order>();
 }
