@@ -90,5 +90,32 @@ namespace TestLibrary {
             // Assert
             Assert.That(shouldBeSlots, Is.EqualTo(result));
         }
+
+        /// <summary>
+        /// Бронирования в произвольном порядке, одно вложено в другое: свободно только после конца самого длинного.
+        /// </summary>
+        [Test]
+        public void AvailablePeriods_UnorderedAndNestedBookings_ShouldStartAfterFurthestEnd() {
+            Calculations c = new Calculations();
+            TimeSpan[] slotStarts = { new TimeSpan(10, 30, 0), new TimeSpan(9, 0, 0), new TimeSpan(9, 30, 0) };
+            int[] slotDurations = { 30, 120, 30 };
+
+            string[] result = c.AvailablePeriods(slotStarts, slotDurations, new TimeSpan(9, 0, 0), new TimeSpan(12, 0, 0), 30);
+
+            Assert.That(result, Is.EqualTo(new[] { "11:00-11:30", "11:30-12:00" }));
+        }
+
+        /// <summary>
+        /// Нулевая длительность записи не даёт слотов и не зацикливает метод.
+        /// </summary>
+        [Test]
+        public void AvailablePeriods_ZeroConsultationTime_ShouldReturnNoSlots() {
+            Calculations c = new Calculations();
+            var call = System.Threading.Tasks.Task.Run(() =>
+                c.AvailablePeriods(new TimeSpan[0], new int[0], new TimeSpan(9, 0, 0), new TimeSpan(12, 0, 0), 0));
+
+            Assert.That(call.Wait(TimeSpan.FromSeconds(10)), Is.True);
+            Assert.That(call.Result, Is.Empty);
+        }
     }
 }
