@@ -89,9 +89,14 @@ public partial class FormOrderWindow : Window
     }
     
     
-    private void CreateClientButton_OnClick(object? sender, RoutedEventArgs e)
+    private async void CreateClientButton_OnClick(object? sender, RoutedEventArgs e)
     {
         var choiceClientWindow = new ChoiceClientWindow();
-        choiceClientWindow.ShowDialog(this);
+        await choiceClientWindow.ShowDialog(this);
+        using (var context = new DemkoSelvolixContext())
+        {
+            clients = context.Clients.Include(c=> c.CodeFClientNavigation).Include(c=> c.CodeUrClientNavigation).ToList();
+            OrderClientComboBox.ItemsSource = clients.Select(c => c.UrOrNo == true ? c.CodeUrClientNavigation?.Name : c.CodeFClientNavigation?.Name).ToList();
+        }
     }
 }

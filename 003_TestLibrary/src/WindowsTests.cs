@@ -6,6 +6,7 @@ using Avalonia.Controls;
 using Avalonia.Headless;
 using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
+using Avalonia.Threading;
 using NUnit.Framework;
 
 using evrolin;
@@ -122,6 +123,17 @@ namespace TestLibrary {
             Owned<AddFClientWindow>(choice).Close();
             Click(choice, "Создать Юр лицо");
             Assert.That(choice.OwnedWindows.Single(), Is.InstanceOf<AddUrClientWindow>());
+
+            // A client added while the choice is open is listed once it closes.
+            string code = NewCode();
+            using (var db = new DemkoSelvolixContext()) {
+                db.FClients.Add(new FClient { Code = code, Name = "Клиент " + code, Passport = "-", Address = "-", Email = "-", Password = "-" });
+                db.Clients.Add(new Client { ClientCode = code, CodeFClient = code });
+                db.SaveChanges();
+            }
+            choice.Close();
+            Dispatcher.UIThread.RunJobs();
+            Assert.That(orderWindow.FindControl<ComboBox>("OrderClientComboBox")!.ItemsSource, Does.Contain("Клиент " + code));
         });
 
         [Test]
