@@ -8,20 +8,20 @@ namespace Library
     {
         public string[] AvailablePeriods(TimeSpan[] startTimes, int[] durations, TimeSpan beginWorkingTime, TimeSpan endWorkingTime, int consultationTime)
         {
-            List<(TimeSpan, TimeSpan)> availablePeriods = new List<(TimeSpan, TimeSpan)>();
+            List<(TimeSpan, TimeSpan)> bookedPeriods = new List<(TimeSpan, TimeSpan)>();
             for (int i = 0; i < startTimes.Length; i++)
             {
-                availablePeriods.Add((startTimes[i], startTimes[i].Add(TimeSpan.FromMinutes(durations[i]))));
+                bookedPeriods.Add((startTimes[i], startTimes[i].Add(TimeSpan.FromMinutes(durations[i]))));
             }
 
             // The sweep needs bookings in start order. Overlapping or unordered input would
             // otherwise produce wrong gaps.
-            availablePeriods = availablePeriods.OrderBy(p => p.Item1).ToList();
+            bookedPeriods = bookedPeriods.OrderBy(p => p.Item1).ToList();
 
             List<string> result = new List<string>();
             TimeSpan lastEnd = beginWorkingTime;
 
-            foreach (var period in availablePeriods)
+            foreach (var period in bookedPeriods)
             {
                 if (period.Item1 > lastEnd)
                 {
@@ -37,8 +37,7 @@ namespace Library
                 AddAvailablePeriods(lastEnd, endWorkingTime, consultationTime, result);
             }
 
-            string[] periodsArray = result.ToArray();
-            return periodsArray;
+            return result.ToArray();
         }
 
         private void AddAvailablePeriods(TimeSpan start, TimeSpan end, int duration, List<string> result)
