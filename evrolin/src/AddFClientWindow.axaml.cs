@@ -29,7 +29,7 @@ public partial class AddFClientWindow : Window
             return;
         }
 
-        FClient f = new FClient
+        FClient fClient = new FClient
         {
             Name = FioTextBox.Text,
             Code = CodeTextBox.Text,
@@ -40,7 +40,7 @@ public partial class AddFClientWindow : Window
             Password = PasswordTextBox.Text
         };
 
-        Client ct = new Client
+        Client client = new Client
         {
             UrOrNo = false,
             ClientCode = CodeTextBox.Text,
@@ -48,8 +48,8 @@ public partial class AddFClientWindow : Window
             CodeUrClient = null
         };
         
-        context.FClients.Add(f);
-        context.Clients.Add(ct);
+        context.FClients.Add(fClient);
+        context.Clients.Add(client);
         context.SaveChanges();
         
         

@@ -31,7 +31,7 @@ public partial class AddUrClientWindow : Window
             ErrorTextBlock.IsVisible = true;
             return;
         }
-        var client = new UrClient
+        var urClient = new UrClient
         {
             Name = FioTextBox.Text,
             Inn = InnTextBox.Text,
@@ -45,15 +45,15 @@ public partial class AddUrClientWindow : Window
             Password = PasswordTextBox.Text,
             Code = CodeTextBox.Text
         };
-        var user = new Client
+        var client = new Client
         {
             UrOrNo = true,
             ClientCode = CodeTextBox.Text,
             CodeFClient = null,
             CodeUrClient = CodeTextBox.Text
         };
-        db.UrClients.Add(client);
-        db.Clients.Add(user);
+        db.UrClients.Add(urClient);
+        db.Clients.Add(client);
         db.SaveChanges();
         ErrorTextBlock.Text = "Клиент создан";
         ErrorTextBlock.IsVisible = true;
